@@ -27,6 +27,7 @@ namespace FullCyclePRNGThrowaway
                     startSeed ^= (startSeed << 3);
                     startSeed &= 31;
                 } while (startSeed > 24);
+                Console.WriteLine(startSeed);
             }
         }
     }

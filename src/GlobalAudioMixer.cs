@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Audio;
+
+public class GlobalAudioMixer : MonoBehaviour
+{
+    public AudioMixerGroup Gam;
+}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class GlobalsData
+public class GlobalsData : MonoBehaviour
 {
 
     #region Globals

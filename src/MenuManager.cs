@@ -50,9 +50,9 @@ public class MenuManager : MonoBehaviour
 		GlobalsData.MaxLevel = GlobalsData.LevelList.Count;
 		PlusUrl = GlobalsData.RateUrl;
 		Application.targetFrameRate = 60;
-		DateCheck ();
 		_g = GameObject.Find ("Garage").GetComponent<Garage> ();
 		UpdateCashOnScreen ();
+		DateCheck ();
 		//Disable All Menus
 		foreach (var go in Menus) {
 			go.GetComponent<CanvasGroup>().alpha=0;

@@ -96,7 +96,7 @@ public class Garage : MonoBehaviour
         }
 
         // This runs after the lock check and overrides the buy view when all cars are unlocked.
-        if (GlobalsData.AllCarsUnlocked)
+        if (GlobalDatas.UnlockedAllCars)
         {
             SelectCarAndPlay.SetActive(true);
             UpGradeCanvas.SetActive(true);
@@ -152,8 +152,7 @@ public class Garage : MonoBehaviour
 
     public void TryToPurchaseCar()
     {
-        // The comparison is strict, so cash of exactly 9500 cannot buy a car costing 9500.
-        if (CarDatas[CurrentShowedCar].Cost < GlobalsData.PlayerCash)
+        if (CarDatas[CurrentShowedCar].Cost <= GlobalsData.PlayerCash)
         {
             CarDatas[CurrentShowedCar].lo = false;
             GlobalsData.PlayerCash -= CarDatas[CurrentShowedCar].Cost;
@@ -187,7 +186,7 @@ public class Garage : MonoBehaviour
         // to 3.
         int Level = (int)CarDatas[CurrentShowedCar].GetType().GetField("Upgrade_" + itemnum + "_Level").GetValue(CarDatas[CurrentShowedCar]);
         int UpgradeCost = UpGrades[itemnum].UpgradeCost[Level];
-        if (UpgradeCost < GlobalsData.PlayerCash)
+        if (UpgradeCost <= GlobalsData.PlayerCash)
         {
             CarDatas[CurrentShowedCar].GetType().GetField("Upgrade_" + itemnum + "_Level").SetValue(CarDatas[CurrentShowedCar], Level + 1);
             // The panel refreshes before the cash is deducted, and the label is set directly

@@ -55,14 +55,20 @@ public class InAppManager : MonoBehaviour {
         switch (sku) {
 
             case UNLOCK_ALL_CARS:
+                GlobalDatas.UnlockedAllCars = true;
+                GlobalDatas.UnlockAllCars();
                 break;
 
             case UNLOCK_ALL_LEVELS:
+                GlobalDatas.UnlockedAllLevels = true;
+                GlobalDatas.UnlockAllLevels();
                 break;
 
             case NO_ADS:
+                GlobalDatas.NoAds = true;
                 break;
         }
+        GlobalDatas.SaveData();
     }
 
     #region monoBehaviorMetod

@@ -5,6 +5,7 @@ public class fakeMainMenu : MonoBehaviour {
 
 	void Start () {
         GlobalDatas.LoadData();
+        InstantiateManagers();
     }
 
 	void Update () {

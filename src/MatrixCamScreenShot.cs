@@ -26,10 +26,8 @@ public class MatrixCamScreenShot : MonoBehaviour
             transform.position = ThiefCar.transform.position;
             transform.rotation = ThiefCar.transform.rotation;
         }
-        if (Input.GetKey(KeyCode.A))
+        if (Input.GetKeyDown(KeyCode.A))
         {
-            // GetKey is true on every frame while A is held, so each of those frames starts
-            // another run.
             StartCoroutine("DoScreens");
         }
     }

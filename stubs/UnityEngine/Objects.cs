@@ -146,11 +146,11 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 
-		public void SetParent(Transform p)
+		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
 			var world = position;
 			parentTransform = p;
-			position = world;
+			if (worldPositionStays) position = world;
 		}
 
 		public Vector3 position

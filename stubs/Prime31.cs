@@ -32,7 +32,7 @@ namespace Prime31
 
 	public static class GoogleIAB
 	{
-		public static void init(string publicKey) { Debug.Log("GoogleIAB: init"); }
+		public static void init(string publicKey) { GoogleIABManager.billingSupported(); }
 
 		public static void queryInventory(string[] skus)
 		{
@@ -57,6 +57,7 @@ namespace Prime31
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
 
+		public static void billingSupported() { billingSupportedEvent?.Invoke(); }
 		public static void queryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 		public static void purchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
 		public static void purchaseFailed(string error, int response) { purchaseFailedEvent?.Invoke(error, response); }

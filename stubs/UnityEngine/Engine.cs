@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static readonly List<(Object target, float due)> Doomed = new List<(Object, float)>();
 		internal static readonly HashSet<KeyCode> Down = new HashSet<KeyCode>();
 		internal static (string name, AsyncOperation op)? Loading;
-		static readonly object[] None = new object[0];
+		static readonly object[] None = Args(null);
 
 		/// <summary>Starts over with no objects and the given save folder, as a new start of the player.</summary>
 		public static void Reset(string persistentDataPath)
@@ -101,6 +101,9 @@ namespace UnityEngine
 			try { return m.Invoke(target, args); }
 			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
 		}
+
+		// The arguments of a call by name: none, or the one value given.
+		internal static object[] Args(object value) { return value == null ? new object[0] : new[] { value }; }
 
 		internal static MethodInfo Method(object target, string method, int parameters)
 		{

@@ -70,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
@@ -92,13 +91,13 @@ namespace UnityEngine
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
-			if (c is Behaviour && activeInHierarchy) Engine.Call(c, "OnEnable", new object[0]);
+			if (c is Behaviour && activeInHierarchy) Engine.Call(c, "OnEnable", Engine.Args(null));
 			return c;
 		}
 
 		public void SendMessage(string method, object value = null)
 		{
-			var args = value == null ? new object[0] : new[] { value };
+			var args = Engine.Args(value);
 			if (!components.Any(c => c is MonoBehaviour && Engine.Method(c, method, args.Length) != null))
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 			foreach (var c in components.OfType<MonoBehaviour>().ToList()) Engine.Call(c, method, args);
@@ -125,7 +124,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string method, object value = null)
 		{
-			StartCoroutine((IEnumerator)Engine.Call(this, method, value == null ? new object[0] : new[] { value }));
+			StartCoroutine((IEnumerator)Engine.Call(this, method, Engine.Args(value)));
 		}
 
 		public void StartCoroutine(IEnumerator routine)
@@ -159,7 +158,7 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public void LookAt(Transform target)
 		{

@@ -59,8 +59,8 @@ public class MenuManager : MonoBehaviour
 			go.GetComponent<CanvasGroup>().interactable=false;
 			go.GetComponent<CanvasGroup>().blocksRaycasts=false;
 		}
-		// The first menu starts invisible but already takes input, and AnimateMenu brings it in.
-		Menus [0].gameObject.GetComponent<CanvasGroup> ().alpha = 0;
+		// The first menu is shown and takes input, and AnimateMenu brings it in.
+		Menus [0].gameObject.GetComponent<CanvasGroup> ().alpha = 1;
 		Menus [0].gameObject.GetComponent<CanvasGroup> ().interactable = true;
 		Menus [0].gameObject.GetComponent<CanvasGroup> ().blocksRaycasts = true;
 		AnimateMenu (Menus [0]);

@@ -21,6 +21,14 @@ public class MenuTests : EngineTest
 		Assert.Equal(0, Alpha("GarageCanvas"));
 		Assert.Contains("Analytics page: Home", Log.ToString());
 		Assert.Contains("AdMob: smartBanner banner at TopCenter", Log.ToString());
+
+		NewStart();
+		Application.LoadLevelAsync("Menu");
+		Engine.Step();
+		Get<MenuManager>("MenuManager").CurrentAnimMode = MenuManager.AnimMode.Zoom;
+		Engine.Run(1);
+		Assert.Equal(1, Alpha("MainMenu"));
+		Assert.Equal(new Vector3(1, 1, 1), Find("MainMenu").transform.localScale);
 	}
 
 	[Fact]

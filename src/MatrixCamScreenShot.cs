@@ -50,7 +50,7 @@ public class MatrixCamScreenShot : MonoBehaviour
             Cams[i].enabled = true;
             // The name combines the run's id and the camera index, so each file in a run is
             // distinct.
-            string Path = "/Screnshots/" + id + "_"  + i + ".png";
+            string Path = "Screnshots/" + id + "_"  + i + ".png";
             Debug.Log("Captured at" + Path);
             Application.CaptureScreenshot(Path);
             yield return new WaitForSeconds(TimeBetween);

@@ -54,7 +54,7 @@ namespace UnityEngine
 		/// <summary>Writes a blank 1x1 PNG; nothing is rendered.</summary>
 		public static void CaptureScreenshot(string filename)
 		{
-			var file = persistentDataPath + "/" + filename.TrimStart('/');
+			var file = Path.Combine(persistentDataPath, filename);
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.WriteAllBytes(file, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGP4DwABAQEAG7buVgAAAABJRU5ErkJggg=="));
 		}

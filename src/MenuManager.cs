@@ -192,6 +192,7 @@ public class MenuManager : MonoBehaviour
 				Cg.DOFade(1,globaltweenTime);
 				break;
 		case AnimMode.Zoom:
+                Go.transform.DOComplete();
                 Vector3 to = Go.transform.localScale;
 				Go.transform.localScale = new Vector3 (0f, 0f, 0f);
                 Go.transform.DOScale(to, globaltweenTime).SetDelay(0.15f).SetEase(Ease.OutSine);

@@ -12,6 +12,7 @@ namespace DG.Tweening
 	{
 		internal float duration, delay, elapsed;
 		internal Ease ease;
+		internal object target;
 		internal Action<float> apply;
 
 		public Tween SetDelay(float delay) { this.delay = delay; return this; }
@@ -39,7 +40,7 @@ namespace DG.Tweening
 	{
 		static DOTweenComponent runner;
 
-		static Tween Play(float duration, Action<float> apply)
+		static Tween Play(object target, float duration, Action<float> apply)
 		{
 			if (!runner)
 			{
@@ -47,7 +48,7 @@ namespace DG.Tweening
 				UnityEngine.Object.DontDestroyOnLoad(go);
 				runner = go.AddComponent<DOTweenComponent>();
 			}
-			var tween = new Tween { duration = duration, apply = apply };
+			var tween = new Tween { target = target, duration = duration, apply = apply };
 			runner.tweens.Add(tween);
 			return tween;
 		}
@@ -55,19 +56,30 @@ namespace DG.Tweening
 		public static Tween DOLocalMoveY(this Transform t, float endValue, float duration)
 		{
 			float from = t.localPosition.y;
-			return Play(duration, k => t.localPosition = new Vector3(t.localPosition.x, from + (endValue - from) * k, t.localPosition.z));
+			return Play(t, duration, k => t.localPosition = new Vector3(t.localPosition.x, from + (endValue - from) * k, t.localPosition.z));
 		}
 
 		public static Tween DOScale(this Transform t, Vector3 endValue, float duration)
 		{
 			var from = t.localScale;
-			return Play(duration, k => t.localScale = from + (endValue - from) * k);
+			return Play(t, duration, k => t.localScale = from + (endValue - from) * k);
 		}
 
 		public static Tween DOFade(this CanvasGroup g, float endValue, float duration)
 		{
 			float from = g.alpha;
-			return Play(duration, k => g.alpha = from + (endValue - from) * k);
+			return Play(g, duration, k => g.alpha = from + (endValue - from) * k);
+		}
+
+		/// <summary>Ends the target's tweens at once, on their end values.</summary>
+		public static void DOComplete(this Component target)
+		{
+			if (!runner) return;
+			foreach (var t in runner.tweens.FindAll(t => t.target == (object)target))
+			{
+				t.apply(1);
+				runner.tweens.Remove(t);
+			}
 		}
 
 		/// <summary>Shakes the camera round where it stands, less and less, and puts it back there.</summary>
@@ -75,7 +87,7 @@ namespace DG.Tweening
 		{
 			var t = camera.transform;
 			var from = t.localPosition;
-			return Play(duration, k => t.localPosition = k >= 1 ? from : from + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0) * (strength * (1 - k)));
+			return Play(t, duration, k => t.localPosition = k >= 1 ? from : from + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0) * (strength * (1 - k)));
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class MatrixCamScreenShot : MonoBehaviour
 {
-    Transform ThiefCar;
+    Transform PoliceCar;
     public Camera[] Cams;
     public float TimeBetween;
     public bool Activated;
@@ -14,7 +14,7 @@ public class MatrixCamScreenShot : MonoBehaviour
     IEnumerator Start()
     {
         yield return new WaitForSeconds(2f);
-        ThiefCar = GameObject.Find("Police").transform;
+        PoliceCar = GameObject.Find("Police").transform;
         Activated = true;
     }
 
@@ -23,8 +23,8 @@ public class MatrixCamScreenShot : MonoBehaviour
     {
         if (Activated)
         {
-            transform.position = ThiefCar.transform.position;
-            transform.rotation = ThiefCar.transform.rotation;
+            transform.position = PoliceCar.transform.position;
+            transform.rotation = PoliceCar.transform.rotation;
         }
         if (Input.GetKeyDown(KeyCode.A))
         {

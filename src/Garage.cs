@@ -49,7 +49,7 @@ public class Garage : MonoBehaviour
     public void ShowPrevCar()
     {
         CurrentShowedCar--;
-        if ((CurrentShowedCar) < 0)
+        if (CurrentShowedCar < 0)
         {
             // Wraps to the last car, so going back from the first car shows the last one.
             CurrentShowedCar = MaxCars - 1;
@@ -61,7 +61,7 @@ public class Garage : MonoBehaviour
     public void ShowNextCar()
     {
         CurrentShowedCar++;
-        if ((CurrentShowedCar) > (MaxCars - 1))
+        if (CurrentShowedCar > MaxCars - 1)
         {
             CurrentShowedCar = 0;
         }
@@ -135,8 +135,8 @@ public class Garage : MonoBehaviour
         }
 
         // Cash, tickets and level are packed into one Vector3, so they are stored as floats.
-        Vector3 PlayerTransform = new Vector3(GlobalsData.PlayerCash, GlobalsData.Ticketleft, GlobalsData.CurrentWinnedLevel);
-        ES2.Save(PlayerTransform, "PC_" + SaveSlot);
+        Vector3 PlayerData = new Vector3(GlobalsData.PlayerCash, GlobalsData.Ticketleft, GlobalsData.CurrentWinnedLevel);
+        ES2.Save(PlayerData, "PC_" + SaveSlot);
     }
 
     public void LoadCarsData()

@@ -74,8 +74,8 @@ public class MenuManager : MonoBehaviour
 			currentDate = UnbiasedTime.Instance.Now();
 			// The stamp is stored as the string form of DateTime.ToBinary and read back with
 			// FromBinary.
-			var longbackData = Convert.ToInt64 (PlayerPrefs.GetString ("sysString"));
-			DateTime savedDate = DateTime.FromBinary (longbackData);
+			var savedBinary = Convert.ToInt64 (PlayerPrefs.GetString ("sysString"));
+			DateTime savedDate = DateTime.FromBinary (savedBinary);
 			TimeSpan difference = currentDate - savedDate;
 			print ("Difference: "+difference.Minutes);
 			// The stamp is rewritten on every launch, so the 24-hour gap runs from the last
@@ -98,12 +98,12 @@ public class MenuManager : MonoBehaviour
 	public void UpdateCashOnScreen ()
 	{
 		if (ES2.Exists ("PC_" + _g.SaveSlot)) {
-			Vector3 leftData = ES2.Load<Vector3> ("PC_" + _g.SaveSlot);
+			Vector3 savedData = ES2.Load<Vector3> ("PC_" + _g.SaveSlot);
 			// The save packs cash, tickets and won level into one Vector3 as x, y and z, floored
 			// back to ints. For example, (1500, 3, 7) gives 1500 cash, 3 tickets and level 7.
-			GlobalsData.PlayerCash = Mathf.FloorToInt (leftData.x);
-			GlobalsData.Ticketleft = Mathf.FloorToInt (leftData.y);
-			GlobalsData.CurrentWinnedLevel = Mathf.FloorToInt(leftData.z);
+			GlobalsData.PlayerCash = Mathf.FloorToInt (savedData.x);
+			GlobalsData.Ticketleft = Mathf.FloorToInt (savedData.y);
+			GlobalsData.CurrentWinnedLevel = Mathf.FloorToInt(savedData.z);
 		} else {
 			// With no save yet, the current cash and tickets are written with a won level of 0.
 			Vector3 data = new Vector3 (GlobalsData.PlayerCash, GlobalsData.Ticketleft, 0f);

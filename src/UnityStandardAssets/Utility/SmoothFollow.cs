@@ -14,7 +14,6 @@ namespace UnityStandardAssets.Utility
         private void SetCamGameOver(Transform _t)
         {
             target = _t;
-            Camera me = GetComponent<Camera>();
         }
 
         void SetTarget(Transform _t)
@@ -23,7 +22,7 @@ namespace UnityStandardAssets.Utility
             Camera me = GetComponent<Camera>();
             // CamShakeForce packs the shake settings: x is the duration, y the strength, and z the
             // vibrato, cut to an int. 90 is the randomness in degrees.
-            DG.Tweening.ShortcutExtensions.DOShakePosition(me, CamShakeForce.x, CamShakeForce.y, ((int)CamShakeForce.z), 90);
+            DG.Tweening.ShortcutExtensions.DOShakePosition(me, CamShakeForce.x, CamShakeForce.y, (int)CamShakeForce.z, 90);
             // One second later the camera switches to the driver's view. Invoke finds the method
             // by name, so renaming ChangeToDriver breaks this with no compile error.
             Invoke("ChangeToDriver",1);
